@@ -1,0 +1,7 @@
+namespace TeaCounseling
+{
+    public interface IDisplayProgressHUD
+    {
+        void DisplayProgressHUD(bool visible,string text = null);
+    }
+}

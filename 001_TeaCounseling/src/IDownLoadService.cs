@@ -1,0 +1,8 @@
+namespace TeaCounseling
+{
+    public interface IDownLoadService
+    {
+
+        void Download(string url, string name);
+    }
+}

@@ -1,0 +1,10 @@
+namespace TeaCounseling.Droid
+{
+    public class DisplayProgress : IDisplayProgressHUD
+    {
+        public void DisplayProgressHUD(bool visible, string text = null)
+        {
+            MainActivity.DisplayHUD(visible, text);
+        }
+    }
+}
