@@ -178,6 +178,20 @@ namespace TeaCounseling
 				}
 				#endregion
 		    };
+
+			//端末にキャッシュされている認証情報を読み込んでから、ログイン画面を表示する
+			var cache = Task.Run(async () =>
+			{
+				return await LocalAuthentication();
+			}).Result;
+			if (cache != null)
+			{
+				DeviceInfo.TrueID = cache.Id;
+				DeviceInfo.TruePassword = cache.Password;
+				DeviceInfo.LastConnectTime = cache.LastConnectTime;
+				DeviceInfo.LangType = cache.LangType;
+			}
+			MainView.Source = DependencyService.Get<IBaseUrl>().GetLoginURL();
 		}
 
         //最後の認証日付が今年度の開始日以前かどうかの検査
@@ -287,7 +301,7 @@ namespace TeaCounseling
 			}
 			try
 			{
-				var task = CommunicationManager.Post("https://service.example/api/1/login.php", mydictionary);
+				var task = CommunicationManager.Post(CommunicationManager.ServerURL + "/api/1/login.php", mydictionary);
                 var awaiter = task.GetAwaiter();
 
 				//通信が終わった時に実行される

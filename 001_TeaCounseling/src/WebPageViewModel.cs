@@ -1,0 +1,6 @@
+namespace TeaCounseling
+{
+	public class WebPageViewModel
+	{
+	}
+}
