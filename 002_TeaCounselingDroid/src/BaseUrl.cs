@@ -1,6 +1,8 @@
 using System.IO;
 using System.Web;
 
+[assembly: Xamarin.Forms.Dependency(typeof(TeaCounseling.Droid.BaseUrl))]
+
 namespace TeaCounseling.Droid
 {
     public class BaseUrl : IBaseUrl

@@ -1,3 +1,5 @@
+[assembly: Xamarin.Forms.Dependency(typeof(TeaCounseling.Droid.DisplayProgress))]
+
 namespace TeaCounseling.Droid
 {
     public class DisplayProgress : IDisplayProgressHUD

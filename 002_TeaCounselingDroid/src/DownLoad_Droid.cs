@@ -15,6 +15,8 @@ using Uri = Android.Net.Uri;
 using System.Web;
 using Xamarin.Forms.Internals;
 
+[assembly: Dependency(typeof(DownLoad_Droid))]
+
 namespace TeaCounseling.Droid
 {
     public class DownLoad_Droid : IDownLoadService

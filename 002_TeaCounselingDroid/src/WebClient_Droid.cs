@@ -6,6 +6,8 @@ using TeaCounseling;
 using TeaCounseling.Droid;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(WebClient_Droid))]
+
 namespace TeaCounseling.Droid
 {
     public class WebClient_Droid : IWebClient

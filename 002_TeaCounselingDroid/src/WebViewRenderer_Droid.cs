@@ -7,6 +7,8 @@ using TeaCounseling.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Xamarin.Forms.WebView), typeof(WebViewRenderer_Droid))]
+
 namespace TeaCounseling.Droid
 {
     public class WebViewRenderer_Droid : WebViewRenderer

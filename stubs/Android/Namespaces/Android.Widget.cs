@@ -1,0 +1,7 @@
+// Android.Widget: named by the head's using lines; nothing in it is called.
+namespace Android.Widget
+{
+	class Unused
+	{
+	}
+}

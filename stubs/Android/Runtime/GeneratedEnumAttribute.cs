@@ -1,0 +1,9 @@
+// Stand-in for Xamarin.Android's [GeneratedEnum].
+using System;
+
+namespace Android.Runtime
+{
+	public class GeneratedEnumAttribute : Attribute
+	{
+	}
+}
