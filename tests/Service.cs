@@ -54,7 +54,12 @@ namespace TeaCounseling.Tests
 			{
 				device.StandardInput.Write(typed);
 				device.StandardInput.Close();
-				return device.StandardOutput.ReadToEnd();
+				var shown = device.StandardOutput.ReadToEndAsync();
+				if (!device.WaitForExit(60000))
+				{
+					device.Kill(); //an app that never settles fails its test
+				}
+				return shown.Result;
 			}
 		}
 
