@@ -142,7 +142,7 @@ namespace TeaCounseling.Tests
 		public void ChartScriptOfTheLastSignInIsEvaluatedInEachPage()
 		{
 			string shown = Run("login.html?id=tea&password=bad&language_type=2\nlogin.html\n");
-			string chart = File.ReadAllText(Path.Combine(AppContext.BaseDirectory.Replace(Path.Combine("tests", "bin"), Path.Combine("stubs", "Server", "bin")), "data", "chart.json"));
+			string chart = File.ReadAllText(Service.Built("Server", Path.Combine("data", "chart.json")));
 			Assert.EndsWith("> login.html\npage shown: " + Pages + "login.html\nscript evaluated: var chart_data = " + chart + ";\n", shown);
 		}
 

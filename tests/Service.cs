@@ -39,9 +39,10 @@ namespace TeaCounseling.Tests
 			return port;
 		}
 
-		static string Built(string name)
+		//the build output of stubs/<name>, beside this test build's
+		public static string Built(string name, string file = null)
 		{
-			return Path.Combine(AppContext.BaseDirectory.Replace(Path.Combine("tests", "bin"), Path.Combine("stubs", name, "bin")), name + ".dll");
+			return Path.Combine(AppContext.BaseDirectory.Replace(Path.Combine("tests", "bin"), Path.Combine("stubs", name, "bin")), file ?? name + ".dll");
 		}
 
 		//runs the device with the lines a person types, in a data folder of its own; returns what it showed
