@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 using Android;
@@ -81,6 +82,19 @@ namespace TeaCounseling.Tests
 		}
 
 		[Fact]
+		public void SignInAnsweredWithoutJsonUsesTheCachedSignIn()
+		{
+			Cache(DateTime.Now);
+			using (var listener = new HttpListener())
+			{
+				listener.Prefixes.Add(service.Unreachable + "/");
+				listener.Start();
+				listener.BeginGetContext(result => listener.EndGetContext(result).Response.Close(Encoding.ASCII.GetBytes("<html>"), false), null);
+				Assert.Contains("page shown: " + Pages + "result_en.html", Run("login.html?id=tea&password=leaf&language_type=2\n", online: false));
+			}
+		}
+
+		[Fact]
 		public void EmptyPasswordAlertsAndPostsNothing()
 		{
 			string shown = Run("login.html?id=tea&password=&language_type=2\n");
@@ -129,11 +143,12 @@ namespace TeaCounseling.Tests
 		}
 
 		[Theory]
-		[InlineData(2, "refuse", "permission asked: Storage\nOnRequestPermissionsResult called ...\n")]
-		[InlineData(9, "", "HUD hidden\nalert: ダウンロードに失敗しました /  [OK]\n")]
-		public void PdfRefusedOrFailedIsNotShared(int language, string arguments, string expected)
+		[InlineData("2&file_rename=check.pdf", "refuse", "permission asked: Storage\nOnRequestPermissionsResult called ...\n")]
+		[InlineData("9&file_rename=check.pdf", "", "HUD hidden\nalert: ダウンロードに失敗しました /  [OK]\n")]
+		[InlineData("2&file_rename=", "", "HUD hidden\nalert: ダウンロードに失敗しました /  [OK]\n")]
+		public void PdfRefusedOrFailedIsNotShared(string query, string arguments, string expected)
 		{
-			string shown = Run(service.Url + "/api/1/pdf.php?language_type=" + language + "&file_rename=check.pdf\n", arguments);
+			string shown = Run(service.Url + "/api/1/pdf.php?language_type=" + query + "\n", arguments);
 			Assert.EndsWith(expected, shown);
 			Assert.False(File.Exists(Path.Combine(home, "sdcard", "Download", "check.pdf")));
 		}
@@ -184,6 +199,16 @@ namespace TeaCounseling.Tests
 			form["password"] = "bad";
 			client.PostAndGetBytes(service.Url + "/api/1/login.php", form);
 			Assert.Contains("\"status\":2", Encoding.UTF8.GetString((byte[])await posted.Task));
+
+			downloaded = new TaskCompletionSource<byte[]>();
+			client.Download(service.Url + "/api/1/pdf.php?language_type=9");
+			Assert.Null(await downloaded.Task);
+			posted = new TaskCompletionSource<object>();
+			client.PostBytes(service.Unreachable, "file", null, form);
+			Assert.Null(await posted.Task.WaitAsync(TimeSpan.FromSeconds(30)));
+			posted = new TaskCompletionSource<object>();
+			client.PostAndGetBytes(service.Unreachable, form);
+			Assert.Null(await posted.Task.WaitAsync(TimeSpan.FromSeconds(30)));
 		}
 	}
 }

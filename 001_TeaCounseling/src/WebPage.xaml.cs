@@ -307,14 +307,23 @@ namespace TeaCounseling
 				//通信が終わった時に実行される
 				awaiter.OnCompleted(async () =>
 				{
-					if (string.IsNullOrEmpty(awaiter.GetResult()))
+					if (string.IsNullOrWhiteSpace(awaiter.GetResult()))
 					{
 						
 						LocalAuth(url, entried_id, pass, langId); //サーバーとの通信ができなかった時に読まれるメソッド
                         return;
 					}
 
-					LoginInfo login_info = JsonConvert.DeserializeObject<LoginInfo>(awaiter.GetResult());
+					LoginInfo login_info;
+					try
+					{
+						login_info = JsonConvert.DeserializeObject<LoginInfo>(awaiter.GetResult());
+					}
+					catch (JsonException)
+					{
+						LocalAuth(url, entried_id, pass, langId); //応答が読めない時も通信できなかった時と同じく扱う
+						return;
+					}
 
 					string msg = login_info.error_msg
 								 + login_info.id_error_msg

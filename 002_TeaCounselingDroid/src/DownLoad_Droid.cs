@@ -62,12 +62,12 @@ namespace TeaCounseling.Droid
                         intent.PutExtra(Intent.ExtraStream, contectUri);
                         Intent chooserIntent = Intent.CreateChooser(intent, "PDF");
                         chooserIntent.SetFlags(ActivityFlags.ClearTop);
-                        chooserIntent.SetFlags(ActivityFlags.NewTask);
+                        chooserIntent.AddFlags(ActivityFlags.NewTask);
                         Xamarin.Forms.Forms.Context.StartActivity(chooserIntent);
                     }
                     catch (Exception e)
                     {
-                        
+                        await Xamarin.Forms.Application.Current.MainPage.Navigation.NavigationStack.Last().DisplayAlert(ConstantStrings.DownloadErrorMessage(), null, ConstantStrings.OK());
                     }
                 }
                 else

@@ -24,16 +24,16 @@ namespace TeaCounseling.Droid
             using (var webProxy = new WebClient())
             {
                 Uri uri = new Uri(url);
-                webProxy.DownloadDataAsync(uri);
                 webProxy.DownloadProgressChanged += (sender, e) =>
                 {
                     OnDownloadProgressChangedEvent(e.ProgressPercentage);
                 };
                 webProxy.DownloadDataCompleted += (sender, e) =>
                 {
-                    OnCompleteDownloadEvent.Invoke(e.Result);
+                    OnCompleteDownloadEvent.Invoke(e.Error == null && !e.Cancelled ? e.Result : null);
 
                 };
+                webProxy.DownloadDataAsync(uri);
 
             }
         }
@@ -70,6 +70,7 @@ namespace TeaCounseling.Droid
                     }
                     catch
                     {
+                        OnCompletePostEvent?.Invoke(null);
                     }
                 }
             }
@@ -98,6 +99,7 @@ namespace TeaCounseling.Droid
                 }
                 catch
                 {
+                    OnCompletePostEvent?.Invoke(null);
                 }
             }
         }

@@ -37,7 +37,7 @@ namespace TeaCounseling.Droid
 
         public void CallJs(string js)
         {
-            Control.AddJavascriptInterface(js, "name");
+            Control.EvaluateJavascript(js, null);
         }
     }
 }

@@ -44,6 +44,11 @@ namespace Android.Content
 			return this;
 		}
 
+		public Intent AddFlags(ActivityFlags flags)
+		{
+			return this;
+		}
+
 		public override string ToString()
 		{
 			return target == null ? action + " " + type + " " + extra : title + ": " + target;

@@ -1,6 +1,5 @@
 // Stand-in for Xamarin.Forms' Android WebViewRenderer: its Android WebView loads the element's Source,
-// raises Navigating when a page starts and Navigated when it finishes, and evaluates a script (shown as
-// a line) when JavaScript is on.
+// raises Navigating when a page starts and Navigated when it finishes, and has it evaluate scripts.
 using Android;
 
 namespace Xamarin.Forms.Platform.Android
@@ -21,13 +20,7 @@ namespace Xamarin.Forms.Platform.Android
 			};
 			Control.Finished = (url, loaded) => controller.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage,
 				new UrlWebViewSource { Url = url }, url, loaded ? WebNavigationResult.Success : WebNavigationResult.Failure));
-			element.EvalRequested += (sender, e) =>
-			{
-				if (Control.Settings.JavaScriptEnabled)
-				{
-					Phone.Show("script evaluated: " + e.Script);
-				}
-			};
+			element.EvalRequested += (sender, e) => Control.EvaluateJavascript(e.Script, null);
 			element.PropertyChanged += (sender, e) =>
 			{
 				if (e.PropertyName == WebView.SourceProperty.PropertyName)

@@ -1,5 +1,6 @@
 // Stand-in for Android's WebView: a page load is posted on the main looper, starts (and may be stopped
-// there), then finishes: file:///android_asset/ is read from the head's Assets; anything else fails.
+// there), then finishes: file:///android_asset/ is read from the head's Assets; anything else fails. A script
+// is evaluated (shown as a line) when JavaScript is on.
 using System;
 using System.IO;
 
@@ -33,8 +34,12 @@ namespace Android.Webkit
 			});
 		}
 
-		public void AddJavascriptInterface(object obj, string interfaceName)
+		public void EvaluateJavascript(string script, IValueCallback resultCallback)
 		{
+			if (Settings.JavaScriptEnabled)
+			{
+				Phone.Show("script evaluated: " + script);
+			}
 		}
 	}
 }
