@@ -206,11 +206,11 @@ namespace TeaCounseling
 			if (DeviceInfo.LastConnectTime <= StartOfTheYear){
 				e.Cancel = true;
 				await DisplayAlert(ConstantStrings.CheckRegistrationMessage(), ConstantStrings.CheckRegistrationErrorMessage(), ConstantStrings.OK());
-				string url2 = DependencyService.Get<IBaseUrl>().GetLoginURL();
+				string loginUrl = DependencyService.Get<IBaseUrl>().GetLoginURL();
 
 				Device.BeginInvokeOnMainThread(() =>
 				{
-					MainView.Source = url2;
+					MainView.Source = loginUrl;
 				});
 
 				return false;
@@ -475,8 +475,8 @@ namespace TeaCounseling
 			result = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Storage);
 			if (result != PermissionStatus.Granted)
 			{
-				var r2 = await CrossPermissions.Current.RequestPermissionsAsync(Permission.Storage);
-				result = r2[Permission.Storage];
+				var statuses = await CrossPermissions.Current.RequestPermissionsAsync(Permission.Storage);
+				result = statuses[Permission.Storage];
 			}
             
 			return result == PermissionStatus.Granted;

@@ -47,19 +47,19 @@ namespace TeaCounseling.Droid
                             throw new UnauthorizedAccessException();
                         }
                         var file = new Java.IO.File(filePath);
-                        Uri contectUri = null;
+                        Uri contentUri = null;
                         if ((int)Build.VERSION.SdkInt < 24)
                         {
-                            contectUri = Uri.FromFile(file);
+                            contentUri = Uri.FromFile(file);
                         }
                         else
                         {
-                            contectUri = FileProvider.GetUriForFile(MainActivity.MyContent.ApplicationContext, MainActivity.MyContent.PackageName + ".fileprovider", file);
+                            contentUri = FileProvider.GetUriForFile(MainActivity.MyContext.ApplicationContext, MainActivity.MyContext.PackageName + ".fileprovider", file);
                         }
                         System.IO.File.WriteAllBytes(filePath, result);
                         Intent intent = new Intent(Intent.ActionSend);
                         intent.SetType(mimeType);
-                        intent.PutExtra(Intent.ExtraStream, contectUri);
+                        intent.PutExtra(Intent.ExtraStream, contentUri);
                         Intent chooserIntent = Intent.CreateChooser(intent, "PDF");
                         chooserIntent.SetFlags(ActivityFlags.ClearTop);
                         chooserIntent.AddFlags(ActivityFlags.NewTask);

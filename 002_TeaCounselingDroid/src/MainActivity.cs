@@ -26,7 +26,7 @@ namespace TeaCounseling.Droid
 	[Activity(ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation, MainLauncher = false,ScreenOrientation=ScreenOrientation.Portrait)]
 	public class MainActivity : Xamarin.Forms.Platform.Android.FormsApplicationActivity
     {
-        public static Context MyContent;
+        public static Context MyContext;
 		protected override void OnCreate(Bundle bundle)
 		{
 			base.OnCreate(bundle);
@@ -37,7 +37,7 @@ namespace TeaCounseling.Droid
 			Xamarin.Forms.Forms.SetTitleBarVisibility(AndroidTitleBarVisibility.Never);
             // Stored statically so DisplayHUD can reach a context; it keeps the last created
             // activity.
-            MyContent = this;
+            MyContext = this;
             DeviceInfo.DeviceName = Android.OS.Build.Model;
             DeviceInfo.DeviceID = Android.OS.Build.Serial;
             LoadApplication(new App());
@@ -46,7 +46,7 @@ namespace TeaCounseling.Droid
         public static void DisplayHUD(bool isVisible, string text = null)
         {
             if (isVisible)
-                AndHUD.Shared.Show(MyContent, text,  - 1, MaskType.Black);
+                AndHUD.Shared.Show(MyContext, text,  - 1, MaskType.Black);
             else
                AndHUD.Shared.Dismiss(null);
         }

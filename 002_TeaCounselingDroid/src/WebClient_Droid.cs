@@ -21,19 +21,19 @@ namespace TeaCounseling.Droid
 
         public void Download(string url)
         {
-            using (var webProxy = new WebClient())
+            using (var webClient = new WebClient())
             {
                 Uri uri = new Uri(url);
-                webProxy.DownloadProgressChanged += (sender, e) =>
+                webClient.DownloadProgressChanged += (sender, e) =>
                 {
                     OnDownloadProgressChangedEvent(e.ProgressPercentage);
                 };
-                webProxy.DownloadDataCompleted += (sender, e) =>
+                webClient.DownloadDataCompleted += (sender, e) =>
                 {
                     OnCompleteDownloadEvent.Invoke(e.Error == null && !e.Cancelled ? e.Result : null);
 
                 };
-                webProxy.DownloadDataAsync(uri);
+                webClient.DownloadDataAsync(uri);
 
             }
         }
