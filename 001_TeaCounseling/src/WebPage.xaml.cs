@@ -87,7 +87,7 @@ namespace TeaCounseling
 					Device.StartTimer(TimeSpan.FromSeconds(1), () =>
 				   {
 					   timer++;
-					   IsTimeOut = timer < timeout_interval ? false : true;
+					   IsTimeOut = timer >= timeout_interval;
 					   if (IsTimeOut )
 					   {
 						   Timer_Callback = false;
@@ -259,8 +259,7 @@ namespace TeaCounseling
 						if (await subsubfolder.CheckExistsAsync("ChartJS.txt").ConfigureAwait(false) == ExistenceCheckResult.FileExists)
 						{//ファイルの存在が確認された時
 							file = await subsubfolder.GetFileAsync("ChartJS.txt");
-							var savedData = await file.ReadAllTextAsync().ConfigureAwait(false);
-							saved_data = savedData;
+							saved_data = await file.ReadAllTextAsync().ConfigureAwait(false);
 							return saved_data;
 						}
 					}
@@ -295,10 +294,6 @@ namespace TeaCounseling
 			mydictionary.Add("password", pass);
 			mydictionary.Add("language_type", langId.ToString());
 
-			foreach (KeyValuePair<string, string> item in mydictionary)
-			{
-
-			}
 			try
 			{
 				var task = CommunicationManager.Post(CommunicationManager.ServerURL + "/api/1/login.php", mydictionary);
@@ -471,8 +466,7 @@ namespace TeaCounseling
 
 		async Task<bool> CallPermission()
 		{
-			var result = PermissionStatus.Unknown;
-			result = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Storage);
+			var result = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Storage);
 			if (result != PermissionStatus.Granted)
 			{
 				var statuses = await CrossPermissions.Current.RequestPermissionsAsync(Permission.Storage);
