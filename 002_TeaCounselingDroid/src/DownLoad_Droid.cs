@@ -41,14 +41,14 @@ namespace TeaCounseling.Droid
                         var path = Environment.ExternalStorageDirectory.AbsolutePath;
                         path = System.IO.Path.Combine(path, Android.OS.Environment.DirectoryDownloads);
                         var basePath = System.IO.Path.GetFullPath(path).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
-                        var filePath = System.IO.Path.GetFullPath(System.IO.Path.Combine(path.ToString(), replaceName));
+                        var filePath = System.IO.Path.GetFullPath(System.IO.Path.Combine(path, replaceName));
                         if (!filePath.StartsWith(basePath, StringComparison.Ordinal))
                         {
                             throw new UnauthorizedAccessException();
                         }
                         var file = new Java.IO.File(filePath);
                         Uri contentUri = null;
-                        if ((int)Build.VERSION.SdkInt < 24)
+                        if (Build.VERSION.SdkInt < BuildVersionCodes.N)
                         {
                             contentUri = Uri.FromFile(file);
                         }

@@ -8,7 +8,7 @@ namespace Android.OS
 
 		public static class VERSION
 		{
-			public static readonly int SdkInt = 28;
+			public static readonly BuildVersionCodes SdkInt = BuildVersionCodes.P;
 		}
 	}
 }
